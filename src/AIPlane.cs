@@ -176,7 +176,7 @@ public class AIPlane : MonoBehaviour
 	{
 		if (planeBehavioralModel.HasPlaneBeenShotDown())
 		{
-			gameManager.dirIndicatorSys.DestroyedAIPlaneSignOut(this, shotDown: true, crashedDown: false);
+			gameManager.dirIndicatorSys.DestroyedAIPlaneSignOut(this, instant: true, playerActionIndependent: false);
 			gameManager.AIPlaneShotDown(this);
 			switch (aiPlaneInstance)
 			{
@@ -195,7 +195,7 @@ public class AIPlane : MonoBehaviour
 		}
 		else
 		{
-			gameManager.dirIndicatorSys.DestroyedAIPlaneSignOut(this, shotDown: false, crashedDown: true);
+			gameManager.dirIndicatorSys.DestroyedAIPlaneSignOut(this, instant: false, playerActionIndependent: true);
 			gameManager.AIPlaneCrashed(this);
 		}
 

@@ -8,6 +8,16 @@ public class App : MonoBehaviour
     public static bool initDone;
 
     /// <summary>
+    /// The init scene's start: loads the stored stats, credits and plane, then opens the menu.
+    /// </summary>
+    void Start()
+    {
+        Game.Init();
+        initDone = true;
+        SceneManager.LoadScene("menu");
+    }
+
+    /// <summary>
     /// Loads the scene by name, so a scene called init must be in the build.
     /// </summary>
     public static void InitScene()

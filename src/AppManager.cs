@@ -19,7 +19,7 @@ public class AppManager : MonoBehaviour {
 	/// <summary>
 	/// Applied on start, on every scene load and by SetDefaultTimescale.
 	/// </summary>
-	static public float defaultTimeScale = 0f;
+	static public float defaultTimeScale = 1f;
 
     [Header("Dont reference this script to any other")]
     [Space(10)]

@@ -62,15 +62,15 @@ public class EnableBy : MonoBehaviour
         if (inverted == false)
         {
             // Random.Range with ints excludes the upper bound, so 0 comes up one time in
-            // probability + 1. With probability 3 the object shows one time in four.
-            if (Random.Range(0, probability + 1) == 0)
+            // probability. With probability 3 the object shows one time in three.
+            if (Random.Range(0, probability) == 0)
                 return true;
             else
                 return false;
         } else if (inverted == b)
         {
-            // When inverted, the object is shown except one time in probability + 1.
-            if (Random.Range(0, probability + 1) == 0)
+            // When inverted, the object is shown except one time in probability.
+            if (Random.Range(0, probability) == 0)
                 return false;
             else
                 return true;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using DataTypes;
+using static DataTypes;
 
 public class Flip : MonoBehaviour {
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using DataTypes;
+using static DataTypes;
 
 /// <summary>
 /// Keeps this object at a fixed offset from the player. The offset is taken once, from its start

@@ -30,9 +30,8 @@ public class StatsPanel : MonoBehaviour
 	{
 		// compile data
 		TimeSpan ts = TimeSpan.FromSeconds(Game.stats.gameplayTime);
-		// Shown as one less than the stored record and kept within 0 to 999: a record of 0 or 1
-		// shows 0.
-		int kills  = Mathf.Clamp(Game.stats.maxKillsInLastLevel - 1, 0, 999);
+		// Shown as the stored record, kept within 0 to 999.
+		int kills  = Mathf.Clamp(Game.stats.maxKillsInLastLevel, 0, 999);
 
 		// Days are split off, so hours run 0 to 23: 90061 seconds shows 1d 1h 1m 1s.
 		string s = Wrap(Game.stats.games)                                                // games

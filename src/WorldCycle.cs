@@ -1,5 +1,5 @@
 using UnityEngine;
-using DataTypes;
+using static DataTypes;
 
 public class WorldCycle : MonoBehaviour {
     public WorldTileManager worldTileManager;
