@@ -10,6 +10,7 @@ public class Levitate : MonoBehaviour
     public float amplitude;
 
     Vector3 defaultLocalPosition;
+    float phaseStart;
     float lastOffset;
 
     void Awake()
@@ -19,7 +20,8 @@ public class Levitate : MonoBehaviour
 
     void OnEnable()
     {
-        lastOffset = Offset();
+        phaseStart = Time.time;
+        lastOffset = 0f;
     }
 
     void Update()
@@ -31,12 +33,12 @@ public class Levitate : MonoBehaviour
 
     float Offset()
     {
-        return Mathf.Sin(Time.time * speed) * amplitude;
+        return Mathf.Sin((Time.time - phaseStart) * speed) * amplitude;
     }
 
     public void SetLocalPositionToDefault()
     {
         transform.localPosition = defaultLocalPosition;
-        lastOffset = Offset();
+        OnEnable();
     }
 }

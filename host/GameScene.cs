@@ -1,0 +1,1 @@
+static class GameScene { internal static void Build() { } }
