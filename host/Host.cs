@@ -63,7 +63,8 @@ public class Host
         object[] values = parameters.Length == 0 ? null : new[] { parameters[0].ParameterType.IsEnum
             ? Enum.Parse(parameters[0].ParameterType, arg)
             : Convert.ChangeType(arg, parameters[0].ParameterType, CultureInfo.InvariantCulture) };
-        method.Invoke(component, values);
+        try { method.Invoke(component, values); }
+        catch (TargetInvocationException e) { output.WriteLine("exception: " + e.InnerException.Message); } // Unity logs it and plays on
     }
 
     /// <summary>A drag on the carousel: press (its event trigger), move the content, release.</summary>
@@ -97,8 +98,13 @@ public class Host
         var aiPlaneManager = UnityEngine.Object.FindObjectOfType<AIPlaneManager>();
         s.WriteLine("ai: " + (aiPlaneManager ? string.Join(" ", aiPlaneManager.aiPlanes.GroupBy(p => p.aiPlaneInstance)
             .Select(g => g.Key + "=" + g.Count(p => p.IsPresent()))) : "-"));
+        s.WriteLine("aiplanes: " + (aiPlaneManager ? string.Join(" ", aiPlaneManager.aiPlanes.Where(p => p.IsPresent())
+            .Select(p => p.aiPlaneInstance + "@" + F(p.flightModel.GetPosition().x) + "," + F(p.flightModel.GetPosition().z))) : "-"));
+        s.WriteLine("camera: " + (Camera.main ? F(Camera.main.transform.position.x) + " " + F(Camera.main.transform.position.z) + " " + ColorUtility.ToHtmlStringRGBA(Camera.main.backgroundColor) : "-"));
+        var world = UnityEngine.Object.FindObjectOfType<WorldTileManager>();
+        s.WriteLine("world: " + (world ? F(world.GetComponentsInChildren<WorldTile>().Average(t => t.GetX())) + " " + F(world.GetComponentsInChildren<WorldTile>().Average(t => t.GetZ())) : "-"));
         var pool = UnityEngine.Object.FindObjectOfType<GameObjectPool>();
-        s.WriteLine("pooled: " + (pool ? string.Join(" ", typeof(GameObjectPool).GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+        s.WriteLine("pooled: " + (pool ? string.Join(" ", typeof(GameObjectPool).GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly)
             .Where(f => f.FieldType.IsArray)
             .Select(f => f.Name + "=" + ((Array)f.GetValue(pool)).Cast<object>().Count(e => (bool)e.GetType().GetField("inGame").GetValue(e)))) : "-"));
         s.WriteLine("prefs: " + string.Join(" ", PlayerPrefs.All().OrderBy(p => p.Key).Select(p => p.Key + "=" + p.Value)));

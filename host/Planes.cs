@@ -5,14 +5,15 @@ using Attack = PlaneSpecifics.OpponentAttackMode;
 
 static class Planes
 {
-    internal static readonly GameObject Redwing = Model("plane_01_redbull", 80, 5, Attack.none);
-    internal static readonly GameObject Falcon = Model("plane_02_falcon", 90, 5, Attack.none);
-    internal static readonly GameObject Hornet = Model("plane_03_hornet", 95, 6, Attack.none, doubleCannon: true);
-    internal static readonly GameObject Thunder = Model("plane_04_thunder", 110, 7, Attack.none, doubleCannon: true);
-    internal static readonly GameObject Bandit = Model("enemy_01_bandit", 70, 3, Attack.cannon);
-    internal static readonly GameObject Raider = Model("enemy_02_raider", 70, 3, Attack.missile);
-    internal static readonly GameObject Baron = Model("boss_01_baron", 75, 6, Attack.cannon, parachutes: 2);
-    internal static readonly GameObject Drifter = Model("roamer_01_drifter", 60, 1, Attack.none);
+    // AI planes turn slower than the player's, so the player can get behind them.
+    internal static readonly GameObject Redwing = Model("plane_01_redbull", 80, 2, 5, Attack.none);
+    internal static readonly GameObject Falcon = Model("plane_02_falcon", 90, 2.1f, 5, Attack.none);
+    internal static readonly GameObject Hornet = Model("plane_03_hornet", 95, 2.2f, 6, Attack.none, doubleCannon: true);
+    internal static readonly GameObject Thunder = Model("plane_04_thunder", 110, 2.3f, 7, Attack.none, doubleCannon: true);
+    internal static readonly GameObject Bandit = Model("enemy_01_bandit", 70, 1.2f, 2, Attack.cannon);
+    internal static readonly GameObject Raider = Model("enemy_02_raider", 70, 1.2f, 2, Attack.missile);
+    internal static readonly GameObject Baron = Model("boss_01_baron", 75, 1, 4, Attack.cannon, parachutes: 2);
+    internal static readonly GameObject Drifter = Model("roamer_01_drifter", 60, 1, 1, Attack.none);
 
     internal static readonly PlaneDefinition[] Definitions =
     {
@@ -32,13 +33,13 @@ static class Planes
     };
 
     /// <summary>The model flies along its -z: the rotor sits at the front, the trails at the wing tips.</summary>
-    static GameObject Model(string id, float speed, int hitpoints, Attack attack, int parachutes = 0, bool doubleCannon = false) => Engine.Prefab(id, root =>
+    static GameObject Model(string id, float speed, float turn, int hitpoints, Attack attack, int parachutes = 0, bool doubleCannon = false) => Engine.Prefab(id, root =>
     {
-        root.Add<FlightModel>(f => { f.forwardSpeed = speed; f.turnSpeed = 2; f.tiltSpeed = 150; f.tiltReturnSpeed = 100; f.tiltMax = 40; });
+        root.Add<FlightModel>(f => { f.forwardSpeed = speed; f.turnSpeed = turn; f.tiltSpeed = 150; f.tiltReturnSpeed = 100; f.tiltMax = 40; });
         root.Add<PlaneSpecifics>(s =>
         {
             s.engineSound = attack == Attack.none ? PlaneEngineSound.planeEngineSoundId.propeller : PlaneEngineSound.planeEngineSoundId.jet;
-            s.cannonForwardPlacement = 12;
+            s.cannonForwardPlacement = 20; // bullets start clear of the plane's own collider
             s.cruiseSeekingPlayerPlane = attack != Attack.none;
             s.opponentAttackMode = attack;
             s.opponentBulletFrequency = 0.5f;

@@ -56,6 +56,7 @@ public class AppManager : MonoBehaviour {
 
     public void SetDefaultTimescale()
     {
+        StopAllCoroutines();
         Time.timeScale = AppManager.defaultTimeScale;
         appState = AppState.gameRunning;
     }

@@ -158,6 +158,8 @@ public class PlaneBehavioralModel : MonoBehaviour
         }
         if (!operatedByPlayer)
         {
+            // The wreck leaves its slot, whose next model the slot's cruise AI finds among its children.
+            transform.parent = null;
             StartCoroutine(RemoveWreckCoroutine());
         }
     }

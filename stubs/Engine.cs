@@ -56,9 +56,9 @@ namespace UnityEngine
         {
             Time.Advance();
             Input.NewFrame();
-            Physics.Step(bodies, colliders);
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (!mb.destroyed && mb.awoken && !mb.started && mb.on && mb.go.activeInHierarchy) { mb.started = true; Call(mb, 1); }
+            Physics.Step(bodies, colliders);
             Pass(2);
             Resume(false);
             Pass(3);

@@ -48,7 +48,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), seen = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         static readonly List<Touch> touches = new List<Touch>();
         internal static void Hold(KeyCode k) => held.Add(k);
-        internal static void Release(KeyCode k) => held.Remove(k);
+        internal static void Release(KeyCode k) { held.Remove(k); seen.Remove(k); }
         internal static void AddTouch(float x) => touches.Add(new Touch { position = new Vector2(x, Screen.height / 2f), pressure = 1, maximumPossiblePressure = 1 });
         internal static void ClearTouches() => touches.Clear();
         internal static void Reset() { held.Clear(); seen.Clear(); down.Clear(); touches.Clear(); }
