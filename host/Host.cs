@@ -113,6 +113,10 @@ public class Host
             + (sound.soundAmbience.isPlaying ? " playing " : " paused ") + sound.audioSrcGameSound.played.LastOrDefault() : ""));
         var fader = UnityEngine.Object.FindObjectOfType<ScreenFader>();
         s.WriteLine("fader: " + (fader && fader.image.enabled ? ColorUtility.ToHtmlStringRGBA(fader.image.color) : "-"));
+        var dim = UnityEngine.Object.FindObjectOfType<GameFader>();
+        s.WriteLine("dim: " + (dim && dim.image.enabled ? F(dim.image.color.a) : "-"));
+        var shot = UnityEngine.Object.FindObjectOfType<ScreenshotManager>();
+        s.WriteLine("preview: " + (shot && shot.screenshotPreview.texture ? shot.screenshotPreview.texture.width + "x" + shot.screenshotPreview.texture.height : "-"));
         foreach (GameObject go in Engine.Objects.Where(go => go.activeInHierarchy))
         {
             foreach (Text text in go.GetComponents<Text>().Where(t => t.enabled))
