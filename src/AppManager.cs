@@ -17,7 +17,7 @@ public class AppManager : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Applied on start, on every scene load and by SetDefaultTimescale.
+	/// Normal speed, 1. Applied on start, on every scene load and by SetDefaultTimescale.
 	/// </summary>
 	static public float defaultTimeScale = 1f;
 
@@ -56,6 +56,7 @@ public class AppManager : MonoBehaviour {
 
     public void SetDefaultTimescale()
     {
+        // A slowdown still running (the tutorial's) would otherwise freeze the game after this.
         StopAllCoroutines();
         Time.timeScale = AppManager.defaultTimeScale;
         appState = AppState.gameRunning;
