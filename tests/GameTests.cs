@@ -245,4 +245,15 @@ public class GameTests
         p.Do("wait 3");
         Assert.NotEqual("enemyAIPlane=0", p["ai"].Split(' ')[0]);
     }
+
+    [Fact]
+    public void AnEnableByRollShowsItsObjectOneTimeInProbability()
+    {
+        var roll = new UnityEngine.GameObject("Roll").AddComponent<EnableBy>();
+        roll.useProbability = true;
+        roll.probability = 1;
+        Assert.All(Enumerable.Range(0, 20), _ => Assert.True(roll.RequestStateByProbability()));
+        roll.inverted = true;
+        Assert.All(Enumerable.Range(0, 20), _ => Assert.False(roll.RequestStateByProbability()));
+    }
 }

@@ -90,10 +90,11 @@ public class MenuTests
     [Fact]
     public void StatsListTheStoredStatsAndEscapeLandsThePlaneOnTheMainPanel()
     {
-        Play p = Menu("stats_games", 3, "stats_gameplaytime", 90061).Do("click SceneManagerMenu.Stats");
+        Play p = Menu("stats_games", 3, "stats_gameplaytime", 90061, "stats_maxkillsinlastlevel", 5).Do("click SceneManagerMenu.Stats");
         Assert.Equal("stats", p["gui"]);
         string text = p["text Canvas/Stats/Content"];
         Assert.Contains(">3</COLOR></SIZE>  GAME(S) PLAYED", text);
+        Assert.Contains(">5</COLOR></SIZE>  SHOT-DOWN(S) IN 6TH LEVEL", text);
         Assert.Contains(">1D 1H 1M 1S</COLOR>", text);
         p.Do("press Escape", "wait 0.1");
         Assert.Equal("main", p["gui"]);
