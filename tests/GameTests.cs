@@ -146,6 +146,9 @@ public class GameTests
         p.Do("wait 2.5");
         Assert.EndsWith("6EAADCFF", p["camera"]);
         Assert.StartsWith("enemyAIPlane=2 ", p["ai"]);
+        p.Do("wait 18");
+        Assert.Equal("0", Pref(p.State(), "stats_parachutes") ?? "0");
+        Assert.Contains("parachutes=0", p["pooled"]); // not picked up, they disappear back into the pool
     }
 
     [Fact]
