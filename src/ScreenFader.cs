@@ -23,12 +23,12 @@ public class ScreenFader : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts opaque in the colour and fades to clear, after the delay if delayed.
+    /// Starts in the colour at its own alpha and fades to clear, after the delay if delayed.
     /// </summary>
     public void FadeScreenIn(Color color, bool slow, bool delayed)
     {
         StopAllCoroutines();
-        StartCoroutine(FadeCoroutine(color, 1f, 0f, slow, delayed ? delay : 0f, null));
+        StartCoroutine(FadeCoroutine(color, color.a, 0f, slow, delayed ? delay : 0f, null));
     }
 
     /// <summary>

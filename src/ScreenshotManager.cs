@@ -74,5 +74,6 @@ public class ScreenshotManager : MonoBehaviour
 	{
 		// Shares the texture from the most recent capture, which each new capture overwrites.
 		NativeShare.ShareImage(snap);
+		Game.StatsAddSocialShare();
 	}
 }

@@ -42,8 +42,7 @@ namespace UnityEngine.Audio
 {
     public class AudioMixer : Object
     {
-        internal readonly Dictionary<string, float> values = new Dictionary<string, float>();
         internal AudioMixer(string name) { this.name = name; }
-        public bool SetFloat(string name, float value) { values[name] = value; return true; }
+        public bool SetFloat(string name, float value) => true;
     }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
     internal static class Engine
     {
         internal static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
-        internal static readonly List<string> Reports = new List<string>();
         internal static Action<string> OnReport;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -34,7 +33,7 @@ namespace UnityEngine
             for (Transform t = go.transform.p; t is not null; t = t.p) s = t.go.name + "/" + s;
             return s;
         }
-        internal static void Report(string s) { Reports.Add(s); OnReport?.Invoke(s); }
+        internal static void Report(string s) => OnReport?.Invoke(s);
 
         internal static void Boot(string scene, int seed)
         {
@@ -42,7 +41,7 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); colliders.Clear(); bodies.Clear(); cameras.Clear(); layouts.Clear();
             routines.Clear(); destroyQueue.Clear(); pending.Clear();
             templateDepth = quiet = 0; loading = false; pendingScene = null;
-            Physics.Reset(); Time.Reset(); Input.Reset(); Random.Seed(seed); Reports.Clear();
+            Physics.Reset(); Time.Reset(); Input.Reset(); Random.Seed(seed);
             Camera.onPreCull = Camera.onPreRender = null;
             AudioListener.volume = 1;
             RenderSettings.fogColor = new Color(0.5f, 0.5f, 0.5f, 1);

@@ -1,29 +1,15 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Xunit;
 using State = System.Collections.Generic.Dictionary<string, string>;
+using static Play;
 
 /// <summary>Jobs 11-16 and 20, played through the host from the menu's New Game. Places on the birthplace's
 /// tile (it keeps its rotation): rock (150, -150), gem (-150, -150), tower (-150, 150); ground gun (500, 100).</summary>
 public class GameTests
 {
     const string Enemies = "enemyAIPlane bossAIPlane";
-
-    static Play Game(params object[] prefs) =>
-        new Play(prefs.Length > 0 ? prefs : new object[] { "pref_tutorialshown", 1 }).Do("wait 1", "click SceneManagerMenu.NewGame", "wait 3.5");
-
-    static float N(string s) => float.Parse(s, CultureInfo.InvariantCulture);
-
-    static float[] Player(State s) => s["player"].Split(' ').Select(N).ToArray();
-
-    /// <summary>A place on the birthplace's tile, or on the gun's east of it: the grid moves them by 5 tiles (2000) at a time.</summary>
-    static (float, float)? At(State s, float x, float z)
-    {
-        float[] world = s["world"].Split(' ').Select(N).ToArray();
-        return (x + 2000 * MathF.Round(world[0] / 2000), z + 2000 * MathF.Round(world[1] / 2000));
-    }
 
     /// <summary>The nearest present AI plane of the kinds, from the `aiplanes` line.</summary>
     static (float, float)? Nearest(State s, string kinds)
@@ -33,35 +19,6 @@ public class GameTests
             .Where(a => kinds.Contains(a[0])).Select(a => a[1].Split(',').Select(N).ToArray())
             .OrderBy(a => MathF.Pow(a[0] - me[0], 2) + MathF.Pow(a[1] - me[1], 2)).Select(a => ((float, float)?)(a[0], a[1])).FirstOrDefault();
     }
-
-    /// <summary>Steers by the arrows toward the target (boost once it lies ahead; straight on while it is close
-    /// and off to a side, not to circle it) until done, for at most the time given.</summary>
-    static State Fly(Play p, Func<State, (float x, float z)?> target, Func<State, bool> done, float seconds = 40)
-    {
-        State s = p.State();
-        for (float t = 0; t < seconds && !done(s); t += 0.1f, s = p.State())
-        {
-            string key = null;
-            if (s["alive"] == "True" && target(s) is (float x, float z))
-            {
-                float[] me = Player(s);
-                float h = me[2] * MathF.PI / 180, dx = x - me[0], dz = z - me[1];
-                float cross = MathF.Cos(h) * dx - MathF.Sin(h) * dz, dot = -MathF.Sin(h) * dx - MathF.Cos(h) * dz;
-                float angle = MathF.Abs(MathF.Atan2(cross, dot));
-                key = angle < 0.07f ? "Space" : angle > 0.6f && dx * dx + dz * dz < 150 * 150 ? null : cross > 0 ? "LeftArrow" : "RightArrow";
-            }
-            p.Do("release LeftArrow", "release RightArrow", "release Space");
-            if (key != null) p.Do("hold " + key);
-            p.Do("wait 0.1");
-        }
-        p.Do("release LeftArrow", "release RightArrow", "release Space");
-        Assert.True(done(s), "not reached in " + seconds + " s: " + string.Join(" | ", s.Where(kv => !kv.Key.StartsWith("text") && !kv.Key.StartsWith("anim"))));
-        return s;
-    }
-
-    static bool Dead(State s) => s["alive"] == "False";
-
-    static string Pref(State s, string key) => s["prefs"].Split(' ').Select(kv => kv.Split('=')).FirstOrDefault(kv => kv[0] == key)?[1];
 
     [Fact]
     public void AFirstRunSpawnsThePlaneAndOpponentsOpensTheTutorialThenTheHudAndKeys()
@@ -174,7 +131,9 @@ public class GameTests
     [Fact]
     public void CrashingOnTheLastLifeEndsTheRunInGameOver()
     {
-        Play p = Game();
+        // In the Falcon: on the way to the gem the default plane's autofire downs an enemy, and shot-downs come first.
+        Play p = Game("pref_tutorialshown", 1, "player_selected_plane_id", "plane_02_falcon");
+        Fly(p, st => At(st, -150, -150), st => st["credits"] == "1");
         for (int lives = 2; lives >= 0; lives--)
         {
             Assert.Equal(lives.ToString(), Fly(p, st => At(st, 150, -150), Dead)["lives"]);
@@ -185,7 +144,7 @@ public class GameTests
         Assert.Equal("False", s["alive"]);
         Assert.Equal("3", Pref(s, "stats_deathsbycrash"));
         Assert.Null(Pref(s, "stats_deathsbyshotdown"));
-        Assert.True(s.ContainsKey("text GUI/Game Over Layout/Ministat"));
+        Assert.Equal("1 GEM(S) COLLECTED", s["text GUI/Game Over Layout/Ministat"]);
     }
 
     [Fact]

@@ -1,42 +1,19 @@
-using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.Linq;
 using Xunit;
 using UnityEngine.Advertisements;
 using State = System.Collections.Generic.Dictionary<string, string>;
+using static Play;
 
 /// <summary>Jobs 17-19 (pause, after game over, screenshot preview), played through the host from the menu's New Game.</summary>
 public class ScreenTests
 {
-    static Play Game(params object[] prefs) =>
-        new Play(prefs.Length > 0 ? prefs : new object[] { "pref_tutorialshown", 1 }).Do("wait 1", "click SceneManagerMenu.NewGame", "wait 3.5");
-
-    static float[] N(string s) => s.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
-
     /// <summary>Steers into the rock on the birthplace's tile (150, -150; the grid moves it by 2000) until the plane is
     /// down, that many times, waiting out the countdown in between.</summary>
     static Play Crash(Play p, int times = 1)
     {
-        for (int i = 0; i < times; i++)
-        {
-            if (i > 0) p.Do("wait 3.1");
-            for (int t = 0; p["alive"] == "True"; t++)
-            {
-                Assert.True(t < 600, "no crash");
-                State s = p.State();
-                float[] me = N(s["player"]), w = N(s["world"]);
-                float h = me[2] * MathF.PI / 180, dx = 150 + 2000 * MathF.Round(w[0] / 2000) - me[0], dz = -150 + 2000 * MathF.Round(w[1] / 2000) - me[1];
-                float cross = MathF.Cos(h) * dx - MathF.Sin(h) * dz, dot = -MathF.Sin(h) * dx - MathF.Cos(h) * dz;
-                p.Do("release LeftArrow", "release RightArrow");
-                if (MathF.Abs(MathF.Atan2(cross, dot)) > 0.1f) p.Do("hold " + (cross > 0 ? "LeftArrow" : "RightArrow"));
-                p.Do("wait 0.1");
-            }
-        }
-        return p.Do("release LeftArrow", "release RightArrow");
+        for (int i = 0; i < times; i++) Fly(i > 0 ? p.Do("wait 3.1") : p, st => At(st, 150, -150), Dead);
+        return p;
     }
-
-    static string Pref(Play p, string key) => p["prefs"].Split(' ').Select(kv => kv.Split('=')).FirstOrDefault(kv => kv[0] == key)?[1];
 
     static void Paused(Play p, bool paused)
     {
@@ -85,7 +62,7 @@ public class ScreenTests
             Advertisement.result = result;
             Assert.Equal("GAME OVER", p.Do("click SceneManagerGame.ContinueGame")["text GUI/Game Over Layout/Title"]);
             Assert.Equal("gameover", p["gui"]);
-            Assert.Null(Pref(p, "stats_adswatched"));
+            Assert.Null(Pref(p.State(), "stats_adswatched"));
         }
         Advertisement.result = ShowResult.Finished;
         p.Do("click SceneManagerGame.ContinueGame");
@@ -93,8 +70,8 @@ public class ScreenTests
         Assert.Equal("waitingForRespawn", s["gui"]);
         Assert.Null(s.GetValueOrDefault("text GUI/Game Over Layout/Title"));
         Assert.Equal("1", s["lives"]);
-        Assert.Equal("1", Pref(p, "stats_adswatched"));
-        Assert.Equal("1", Pref(p, "stats_continues"));
+        Assert.Equal("1", Pref(p.State(), "stats_adswatched"));
+        Assert.Equal("1", Pref(p.State(), "stats_continues"));
         Assert.Equal("RespawnCountdownShowPieOnly", s["anim GUI/Respawn Countdown"]);
         Assert.Equal("False", p.Do("wait 2.9")["alive"]);
         s = p.Do("wait 0.1").State();
@@ -106,7 +83,7 @@ public class ScreenTests
         Assert.Equal("game", s["scene"]);
         Assert.Equal("3", s["lives"]);
         Assert.Equal("True", s["alive"]);
-        Assert.Equal("2", Pref(p, "stats_games"));
+        Assert.Equal("2", Pref(p.State(), "stats_games"));
         Crash(p, 3).Do("click SceneManagerGame.MainMenu", "wait 0.6");
         Assert.Equal("menu", p["scene"]);
     }
@@ -124,8 +101,10 @@ public class ScreenTests
         Assert.Equal("screenshotPreview", p["gui"]);
         Assert.Equal("SHARE", p["text GUI/Screenshot Preview/Share/Label"]);
         Assert.DoesNotContain("share", p.Output);
+        Assert.Null(Pref(p.State(), "stats_socialshares"));
         p.Do("click ScreenshotPreviewPanel.Share");
         Assert.Contains("share 1920x1080", p.Output);
+        Assert.Equal("1", Pref(p.State(), "stats_socialshares"));
         p.Do("click ScreenshotPreviewPanel.Back");
         Assert.Equal("pause", p["gui"]);
         Assert.Equal("0", p["timescale"]);
@@ -139,7 +118,7 @@ public class ScreenTests
     {
         Play p = new Play().Do("wait 1", "click SceneManagerMenu.NewGame", "wait 2.8", "focus off", "press Escape", "press Return");
         Assert.Equal("gameWithTutorialOpened", p["gui"]);
-        Assert.InRange(N(p["timescale"])[0], 0.1f, 0.9f);
+        Assert.InRange(N(p["timescale"]), 0.1f, 0.9f);
         Crash(p.Do("click TutorialPanel.Finish", "wait 2")).Do("focus off", "press Escape", "press Return");
         Assert.Equal("waitingForRespawn", p["gui"]);
         Assert.Equal("1", p["timescale"]);
@@ -160,18 +139,18 @@ public class ScreenTests
         Assert.StartsWith("1 game paused", p["audio"]);
         p.Do("click SceneManagerGame.DisableSound");
         Assert.Contains("vibrate", p.Output);
-        Assert.Equal("0", Pref(p, "pref_sound"));
+        Assert.Equal("0", Pref(p.State(), "pref_sound"));
         Assert.Equal("SOUND ON", p["text GUI/Pause Layout/Sound On/Label"]);
         Assert.Null(p["text GUI/Pause Layout/Sound Off/Label"]);
         p.Do("press Escape");
         Assert.Equal("game", p["gui"]);
         Assert.StartsWith("0 game paused", p["audio"]);
         p.Do("press Escape", "click SceneManagerGame.EnableSound");
-        Assert.Equal("1 1", Pref(p, "pref_sound") + " " + Pref(p, "pref_ambience"));
+        Assert.Equal("1 1", Pref(p.State(), "pref_sound") + " " + Pref(p.State(), "pref_ambience"));
         Assert.StartsWith("1 game playing", p["audio"]);
         Assert.Equal("MUSIC OFF", p["text GUI/Pause Layout/Music Off/Label"]);
         p.Do("click SceneManagerGame.DisableMusic");
-        Assert.Equal("1 0", Pref(p, "pref_sound") + " " + Pref(p, "pref_ambience"));
+        Assert.Equal("1 0", Pref(p.State(), "pref_sound") + " " + Pref(p.State(), "pref_ambience"));
         Assert.Equal("SOUND OFF", p["text GUI/Pause Layout/Sound Off/Label"]);
     }
 }
