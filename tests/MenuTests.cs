@@ -1,5 +1,5 @@
-using System.Globalization;
 using Xunit;
+using static Play;
 
 public class MenuTests
 {
@@ -7,7 +7,7 @@ public class MenuTests
 
     static Play Menu(params object[] prefs) => new Play(prefs).Do("wait 1");
 
-    static float Height(Play p, string model) => float.Parse(p[model].Split(' ')[2], CultureInfo.InvariantCulture);
+    static float Height(Play p, string model) => N(p[model].Split(' ')[2]);
 
     [Fact]
     public void StartShowsThePublicPlanesTheReachedLevelAndTheMenuAmbience()
