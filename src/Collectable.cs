@@ -82,7 +82,9 @@ public class Collectable : MonoBehaviour
                 parentPlaceholder.ItemPickedUpFromThisPlaceholder();
             }
 
-            // Returns to the pool 1.5 s later, leaving time for the pickup effect to play.
+            // Ends a loose drop's expiry, then returns to the pool 1.5 s later, leaving time for the
+            // pickup effect to play.
+            StopAllCoroutines();
             StartCoroutine(ExitGameplayAfterTimeout());
         }
     }

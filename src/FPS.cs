@@ -28,8 +28,8 @@ public class FPS : MonoBehaviour
 	
 	void Update ()
     {
-        // A deltaTime of 0.016 s gives 62.5.
-        cfps = 1f / Time.deltaTime;
+        // An unscaled frame of 0.016 s gives 62.5, also while the time scale is 0.
+        cfps = 1f / Time.unscaledDeltaTime;
         afpsCount++;
         afpsTotal += cfps;
         afps = afpsTotal / afpsCount;

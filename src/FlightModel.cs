@@ -308,7 +308,7 @@ public class FlightModel : MonoBehaviour
 
             // The spin starts after 2 s of continuous boost. It can start again only once boost
             // has fully decayed back to 1 after release.
-            if (boostLength > boostLengthUntilSpin && boostSpinAvailableToBegin == true)
+            if (boostLength > boostLengthUntilSpin && boostSpinAvailableToBegin == true && spinOnBoost)
             {
                 boostSpin = true;
                 boostSpinAvailableToBegin = false;

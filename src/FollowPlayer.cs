@@ -24,6 +24,7 @@ public class FollowPlayer : MonoBehaviour {
     private float lerpSpeedCurentDivider = 1f;
 
     private const float smoothTime = 0.03f;
+    private Vector3 velocity;
 
     private GameObject playerGameObject;
     private Vector3 playerPlaneInitialPosition;
@@ -80,8 +81,7 @@ public class FollowPlayer : MonoBehaviour {
                     this.transform.localPosition = Vector3.Lerp(this.transform.localPosition, relPosition + this.playerGameObjectPosition + this.positionShift, Mathf.Clamp01(this.lerpSpeedCurrent * Time.smoothDeltaTime));
                     break;
                 case FollowMovement.SmoothDamp:
-                    Vector3 velocity = Vector3.zero;
-                    this.transform.position = Vector3.SmoothDamp(this.transform.position, relPosition + playerGameObjectPosition + positionShift, ref velocity, smoothTime);
+                    this.transform.position = Vector3.SmoothDamp(this.transform.position, relPosition + playerGameObjectPosition + positionShift, ref this.velocity, smoothTime);
                     break;
             }
         }

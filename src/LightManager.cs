@@ -16,7 +16,7 @@ public class LightManager : MonoBehaviour
     {
         defaultLocalRotation = transform.localRotation;
         // The offset is applied after the starting rotation, in the light's own frame.
-        dimmedLocalRotation = defaultLocalRotation * Quaternion.Euler(Vector3.up * dimmedAdditionalXLocalRotation);
+        dimmedLocalRotation = defaultLocalRotation * Quaternion.Euler(Vector3.right * dimmedAdditionalXLocalRotation);
     }
 
     public void DimLightIntensity()

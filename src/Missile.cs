@@ -148,6 +148,9 @@ public class Missile : MonoBehaviour
 
 	void ExplodeAndExitGameplay() {
 
+		// A hit ends the lifetime too, so the hidden missile can't explode a second time.
+		StopCoroutine(lifetimeRoutine);
+
 		// Particles, smoke and impact sound play only within visualDistance of the target, so
 		// far-off explosions are silent.
 		if (IsVisualyCloseToTarget()) {
@@ -207,7 +210,7 @@ public class Missile : MonoBehaviour
     }
 
     bool IsVisualyCloseToTarget() {
-        if (Vector3.Distance(transform.position, targetObject.position) < visualDistance) {
+        if (targetObject && Vector3.Distance(transform.position, targetObject.position) < visualDistance) {
             return true;
         }
 

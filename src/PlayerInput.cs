@@ -119,7 +119,7 @@ public class PlayerInput : MonoBehaviour
             // A double tap: a turn, a release and another turn in the same direction, all within
             // 0.25 s, starts a quick turn. A full-pressure touch also starts one on devices that
             // report pressure.
-            if (lastNoTurnTimestamp > (Time.time - quickTurnDoubleTouchTime) && lastTurnLeftTimestamp > (Time.time - quickTurnDoubleTouchTime) && lastTurnLeftTimestamp > lastTurnRightTimestamp && lastNoTurnTimestamp > lastTurnLeftTimestamp || (Input.touchPressureSupported && Input.GetTouch(0).pressure == Input.GetTouch(0).maximumPossiblePressure))
+            if (lastNoTurnTimestamp > (Time.time - quickTurnDoubleTouchTime) && lastTurnLeftTimestamp > (Time.time - quickTurnDoubleTouchTime) && lastTurnLeftTimestamp > lastTurnRightTimestamp && lastNoTurnTimestamp > lastTurnLeftTimestamp || (Input.touchPressureSupported && Input.touchCount > 0 && Input.GetTouch(0).pressure == Input.GetTouch(0).maximumPossiblePressure))
             {
                 quickTurnLeft = true;
                 quickTurnRight = false;
@@ -134,7 +134,7 @@ public class PlayerInput : MonoBehaviour
             {
                 inputState = DataTypes.PlayerInputState.TurnRight;
 
-                if (lastNoTurnTimestamp > (Time.time - quickTurnDoubleTouchTime) && lastTurnRightTimestamp > (Time.time - quickTurnDoubleTouchTime) && lastTurnRightTimestamp > lastTurnLeftTimestamp && lastNoTurnTimestamp > lastTurnRightTimestamp || (Input.touchPressureSupported && Input.GetTouch(0).pressure == Input.GetTouch(0).maximumPossiblePressure))
+                if (lastNoTurnTimestamp > (Time.time - quickTurnDoubleTouchTime) && lastTurnRightTimestamp > (Time.time - quickTurnDoubleTouchTime) && lastTurnRightTimestamp > lastTurnLeftTimestamp && lastNoTurnTimestamp > lastTurnRightTimestamp || (Input.touchPressureSupported && Input.touchCount > 0 && Input.GetTouch(0).pressure == Input.GetTouch(0).maximumPossiblePressure))
                 {
                     quickTurnLeft = false;
                     quickTurnRight = true;

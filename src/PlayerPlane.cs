@@ -85,13 +85,12 @@ public class PlayerPlane : MonoBehaviour
         {
             vec = model.transform.position;
             vec.y = initialPosition.y;
-            // Lerp only approaches the target height, so the loop relies on floating-point
-            // rounding to end. Each frame covers deltaTime times descentSpeed of the remaining
-            // gap.
+            // Lerp only approaches the target height, so the loop ends within 0.01 of it. Each
+            // frame covers deltaTime times descentSpeed of the remaining gap.
             model.transform.position = Vector3.Lerp(model.transform.position, vec, Time.deltaTime * descentSpeed);
 
             yield return null;
 
-        } while (model.transform.position.y > initialPosition.y);
+        } while (model.transform.position.y > initialPosition.y + 0.01f);
     }
 }

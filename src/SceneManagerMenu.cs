@@ -126,7 +126,6 @@ public class SceneManagerMenu : MonoBehaviour {
 	public void HardwareStartButtonPressed () {
 		switch (guiMenu.guiState) {
 		case GUIMenu.GUIState.main:
-			soundManager.Play (SoundManager.soundId.guiClick, 1);
 			NewGame();
 			break;
 		}

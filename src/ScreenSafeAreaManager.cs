@@ -14,6 +14,8 @@ public class ScreenSafeAreaManager : MonoBehaviour {
 
 	void Awake () {
 		GetScreenSafeAreaCoords();
+		if (simulationMode == ScreenSafeAreaSimulationMode.ipxPortrait) SimulateIPhoneXPortraitSafeArea();
+		else if (simulationMode == ScreenSafeAreaSimulationMode.ipxLandscape) SimulateIPhoneXLandscapeSafeArea();
 	}
 
 	void GetScreenSafeAreaCoords () {

@@ -49,6 +49,8 @@ public class SoundAmbience : MonoBehaviour
 
     public void Play()
     {
+        // Playing again ends a fade-out still running, so it can't pause the track afterwards.
+        CancelFadeOut();
         audioSource.Play();
     }
 
@@ -77,8 +79,9 @@ public class SoundAmbience : MonoBehaviour
         while (audioSource.volume > 0.001f)
         {
             unscaledDeltaTime = Time.realtimeSinceStartup - lastRealTimeSinceStartup;
-            // Lerps toward 0 by elapsed time times the multiplier, e.g. 0.5s at 2 reaches 0 in one
-            // step.
+            lastRealTimeSinceStartup = Time.realtimeSinceStartup;
+            // Lerps toward 0 by the time since the last step times the multiplier, e.g. 0.5s at 2
+            // reaches 0 in one step.
             audioSource.volume = Mathf.Lerp(audioSource.volume, 0f, unscaledDeltaTime * fadeOutTimeScaleMultiplier);
             yield return 0;
         }

@@ -50,8 +50,8 @@ public class SpriteTransparency : MonoBehaviour
 		this.color.a = this.alpha;
 		this.sr.color = this.color;
 
-		// Stop fires only on exact equality. Lerp returns endAlpha exactly once its t reaches 1.
-		if(this.alpha == this.endAlpha)
+		// The lerp only nears endAlpha, so Stop fires once it is within 0.01 of it.
+		if(Mathf.Abs(this.alpha - this.endAlpha) < 0.01f)
 			Stop();
 	}
 

@@ -6,7 +6,7 @@ using State = System.Collections.Generic.Dictionary<string, string>;
 using static Play;
 
 /// <summary>Jobs 11-16 and 20, played through the host from the menu's New Game. Places on the birthplace's
-/// tile (it keeps its rotation): rock (150, -150), gem (-150, -150), tower (-150, 150); ground gun (500, 100).</summary>
+/// tile (it keeps its rotation): rock (150, -150), gem (-150, -150), tower (-150, 150); ground gun (500, 100), missile launcher (-500, -100).</summary>
 public class GameTests
 {
     const string Enemies = "enemyAIPlane bossAIPlane";
@@ -126,6 +126,10 @@ public class GameTests
         Assert.Equal("game", s["gui"]);
         Assert.InRange(MathF.Abs(Player(s)[0] - 400) + MathF.Abs(Player(s)[1]), 0, 10); // over the nearest tile's centre
         Assert.Equal("2", s["lives"]);
+        var sound = UnityEngine.Object.FindObjectOfType<SoundManager>().audioSrcGameSound;
+        Fly(p, st => At(st, -500, -100), st => sound.played.Contains("missileImpact"));
+        p.Do("wait 3.5");
+        Assert.Single(sound.played, "missileImpact"); // the launcher's missile that hit is not set off again when its lifetime ends
     }
 
     [Fact]

@@ -132,7 +132,9 @@ public class MenuTests
     [Fact]
     public void SoundSwitchesCycleMusicOffSoundOffAndBothOn()
     {
-        Play p = Menu().Do("click SceneManagerMenu.DisableMusic", "wait 1");
+        Play p = Menu().Do("click SceneManagerMenu.DisableMusic", "wait 0.2", "click SceneManagerMenu.EnableSound", "wait 4");
+        Assert.StartsWith("1 menu playing", p["audio"]); // on again before the fade's end: it plays on
+        p.Do("click SceneManagerMenu.DisableMusic", "wait 4");
         Assert.StartsWith("1 menu paused", p["audio"]);
         Assert.Equal("SOUND ONLY", p["text Canvas/Side Menu/Disable Sound/Label"]);
         p.Do("click SceneManagerMenu.DisableSound");
