@@ -102,8 +102,8 @@ public class AIPlaneCruise : MonoBehaviour
 
 	bool SeekingPlayerPlaneChangeState()
 	{
-		// With these operands this is the plane's right vector. f > 100 means the target lies more
-		// than 100 units to that side.
+		// The plane flies along -forward, so with these operands this is its left side. f > 100
+		// means the target lies more than 100 units to that side.
 		right = Vector3.Cross(Vector3.up, flightModel.GetForwardVector());
 		//FlightModel so there is no random axis swing
 
@@ -124,7 +124,7 @@ public class AIPlaneCruise : MonoBehaviour
 			return false; //soft turn for realism
 		}
 
-		// Vector3.Angle is 0 to 180. Under 90 means the target is in front.
+		// Vector3.Angle is 0 to 180. Under 90 means the target is behind.
 		angle = Vector3.Angle(flightModel.GetForwardVector(), targetDir);
 		if (Mathf.Abs(angle) < 90)
 		{
