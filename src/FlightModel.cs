@@ -351,7 +351,7 @@ public class FlightModel : MonoBehaviour
             {
                 tiltBoostSpinDeltaRatio -= tiltBoostSpinAttackRelease * Time.smoothDeltaTime;
                 if (tiltBoostSpinDeltaRatio < 0)
-                    tiltBoostSpinDeltaRatio = speedstopAttack;
+                    tiltBoostSpinDeltaRatio = 0.005f;
             }
 
             // spinDirection is frozen while spinning, so turning mid-spin does not reverse the

@@ -138,7 +138,7 @@ public class ReactiveWorldObjPart : MonoBehaviour {
 		}
 		// A part at rest gets a small upward velocity, so the next Update doesn't read zero and
 		// freeze it straight away.
-		if (rb.velocity.magnitude == 0) rb.velocity = new Vector3 (0, playImpactSoundAfterBeingIndependentFor, 0);
+		if (rb.velocity.magnitude == 0) rb.velocity = new Vector3 (0, 0.1f, 0);
 	}
 
 	void DeactivatePartPhysics () {
