@@ -18,7 +18,7 @@ public class AICannonOperator : MonoBehaviour
 	/// Degrees. Compared with the angle between the reversed forward axis and the direction to the
 	/// player.
 	/// </summary>
-	const float autoFireMinAngle = 45;
+	const float autoFireMaxAngle = 45;
 
 	[Header("Override Through Gameplay")]
 	public bool overrideConditionEnabled = false;
@@ -108,7 +108,7 @@ public class AICannonOperator : MonoBehaviour
 		if (autofire && autofireMode == DataTypes.AICannonAutofireMode.PlayerDistanceAndAngle)
 		{
 			playerPlaneOrientationAngle = Vector3.Angle(transform.forward * -1, gameManager.player.playerLocator.GetPosition() - transform.position);
-			autofire = playerPlaneOrientationAngle < autoFireMinAngle;
+			autofire = playerPlaneOrientationAngle < autoFireMaxAngle;
 		}
 		
 		if (autofire && Time.timeSinceLevelLoad > nextBulletTime)

@@ -52,7 +52,7 @@ public class AIPlane : MonoBehaviour
 	GameObject plane;
 	Follow[] follow;
 	PlanePartBehavioralModel[] ppbm;
-	int aiPlanePartLayerMask;
+	int aiPlanePartLayer;
 
 	//vector3/quaternion init in calc loops
 	Quaternion rot;
@@ -69,15 +69,15 @@ public class AIPlane : MonoBehaviour
 
 		if (aiPlaneInstance == AIPlaneInstance.AIPlane)
 		{
-			aiPlanePartLayerMask = LayerMask.NameToLayer("AI Plane Part");
+			aiPlanePartLayer = LayerMask.NameToLayer("AI Plane Part");
 		}
 		else if (aiPlaneInstance == AIPlaneInstance.enemyAIPlane)
 		{
-			aiPlanePartLayerMask = LayerMask.NameToLayer("enemy AI Plane Part");
+			aiPlanePartLayer = LayerMask.NameToLayer("enemy AI Plane Part");
 		}
 		else if (aiPlaneInstance == AIPlaneInstance.bossAIPlane)
 		{
-			aiPlanePartLayerMask = LayerMask.NameToLayer("boss AI Plane Part");
+			aiPlanePartLayer = LayerMask.NameToLayer("boss AI Plane Part");
 		}
 	}
 
@@ -267,28 +267,28 @@ public class AIPlane : MonoBehaviour
 		}
 	}
 
-	void InstantiateModel(int currentLevel)
+	void InstantiateModel(int levelIndex)
 	{
 		switch (aiPlaneInstance)
 		{
 			case AIPlaneInstance.bossAIPlane:
-				planePrefab = gameManager.levelDefinitions.levels[currentLevel].bossAIPlanePrefab;
+				planePrefab = gameManager.levelDefinitions.levels[levelIndex].bossAIPlanePrefab;
 				break;
 			case AIPlaneInstance.enemyAIPlane:
 				//if randomizing, make sure it's neither player nor boss
 				for (i = 0; i < 10; i++)
 				{
-					modelIndex = UnityEngine.Random.Range(0, gameManager.levelDefinitions.levels[currentLevel].enemyAIPlanePrefabs.Length);
-					if (gameManager.levelDefinitions.levels[currentLevel].enemyAIPlanePrefabs[modelIndex].name != Game.selectedPlayerPlaneID)
+					modelIndex = UnityEngine.Random.Range(0, gameManager.levelDefinitions.levels[levelIndex].enemyAIPlanePrefabs.Length);
+					if (gameManager.levelDefinitions.levels[levelIndex].enemyAIPlanePrefabs[modelIndex].name != Game.selectedPlayerPlaneID)
 					{
 						break;
 					}
 				}
-				planePrefab = gameManager.levelDefinitions.levels[currentLevel].enemyAIPlanePrefabs[modelIndex];
+				planePrefab = gameManager.levelDefinitions.levels[levelIndex].enemyAIPlanePrefabs[modelIndex];
 				break;
 			default:
 				//if level does not have any AIPlane, keep the current prefab
-				if (gameManager.levelDefinitions.levels[currentLevel].aiPlanePrefabs.Length == 0)
+				if (gameManager.levelDefinitions.levels[levelIndex].aiPlanePrefabs.Length == 0)
 				{
 					break;
 				}
@@ -296,13 +296,13 @@ public class AIPlane : MonoBehaviour
 				//if randomizing, make sure it's neither player nor boss nor enemy
 				for (i = 0; i < 10; i++)
 				{
-					modelIndex = UnityEngine.Random.Range(0, gameManager.levelDefinitions.levels[currentLevel].aiPlanePrefabs.Length);
-					if (gameManager.levelDefinitions.levels[currentLevel].aiPlanePrefabs[modelIndex].name != Game.selectedPlayerPlaneID)
+					modelIndex = UnityEngine.Random.Range(0, gameManager.levelDefinitions.levels[levelIndex].aiPlanePrefabs.Length);
+					if (gameManager.levelDefinitions.levels[levelIndex].aiPlanePrefabs[modelIndex].name != Game.selectedPlayerPlaneID)
 					{
 						break;
 					}
 				}
-				planePrefab = gameManager.levelDefinitions.levels[currentLevel].aiPlanePrefabs[modelIndex];
+				planePrefab = gameManager.levelDefinitions.levels[levelIndex].aiPlanePrefabs[modelIndex];
 				break;
 		}
 
@@ -325,7 +325,7 @@ public class AIPlane : MonoBehaviour
 		// Parts go onto the instance kind's layer so collisions can tell the kinds apart.
 		for (i = 0; i < ppbm.Length; i++)
 		{
-			ppbm[i].gameObject.layer = aiPlanePartLayerMask;
+			ppbm[i].gameObject.layer = aiPlanePartLayer;
 		}
 
 		// Follow children are retargeted because each life creates a new model object.

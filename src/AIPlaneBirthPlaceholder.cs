@@ -2,10 +2,7 @@ using UnityEngine;
 
 public class AIPlaneBirthPlaceholder : MonoBehaviour
 {
-	/// <summary>
-	/// Returns only the world position, not the Transform.
-	/// </summary>
-	public Vector3 GetTransform()
+	public Vector3 GetPosition()
 	{
 		return transform.position;
 	}

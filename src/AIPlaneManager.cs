@@ -206,7 +206,7 @@ public class AIPlaneManager : MonoBehaviour
     public Vector3 PickPositionForAIPlaneInstantiation()
     {
         Vector3 pick = Vector3.zero;
-        bool notJustUsedBefore = false;
+        bool justUsedBefore = false;
 
         float distance;
         Vector3 dirTo;
@@ -215,12 +215,12 @@ public class AIPlaneManager : MonoBehaviour
         for (int i = 0; i < attemptsToFindSpawnAheadAIPlaneBirthplace; i++)
         {
             pick = gameManager.worldTileManager.GetRandomAIPlaneBirthPlace();
-            notJustUsedBefore = false;
+            justUsedBefore = false;
             foreach (Vector3 lastPick in lastPickedAIPlanePos)
             {
                 if (pick == lastPick)
                 {
-                    notJustUsedBefore = true;
+                    justUsedBefore = true;
                     break;
                 }
             }
@@ -236,7 +236,7 @@ public class AIPlaneManager : MonoBehaviour
                 distance > gameManager.playerPlane.aiPlaneCloseMaxDistance 
                 && distance < gameManager.playerPlane.aiPlaneDistantMinDistance            
                 && angle < spawnAheadCameraAngle
-                && !notJustUsedBefore)
+                && !justUsedBefore)
             {
                 break;
             }

@@ -20,7 +20,7 @@ public class Bullet : MonoBehaviour
     private const float exitGameplayTimeout = 1.0f;
     // to prevent shooting through other colliders
     public float maxCollisionPlayerDistance = 500f;
-    private const float colliderAfterImpactLifetime = 0.1f;
+    private const float smokeLifetime = 0.1f;
     private PlaneSmokeSource invokedPlaneSmokeSource;
     private SphereCollider col;
     private MoveForward moveFwd;
@@ -194,7 +194,7 @@ public class Bullet : MonoBehaviour
 
     private IEnumerator SmokeLifetimeCoroutine()
     {
-        yield return new WaitForSeconds(colliderAfterImpactLifetime);
+        yield return new WaitForSeconds(smokeLifetime);
         EndOfSmoke();
     }
 

@@ -104,7 +104,7 @@ public class GameManager : MonoBehaviour
         Game.DecrementLives();
         hud.UpdateHUD();
 
-        respawnPosition = worldTileManager.GetClosestAIPlaceBirthPlace(playerInput.planeBehavioralModel.GetLastPlanePositionBeforeCrash());
+        respawnPosition = worldTileManager.GetClosestAIPlaneBirthPlace(playerInput.planeBehavioralModel.GetLastPlanePositionBeforeCrash());
         respawnTurn = playerInput.flightModel.GetCurrentTurn();
 
         soundManager.Play(SoundManager.soundId.crash);

@@ -148,7 +148,7 @@ public class WorldTileManager : MonoBehaviour
 		return TilePositionToFlightLevel(vec);
 	}
 
-	public Vector3 GetClosestAIPlaceBirthPlace(Vector3 position)
+	public Vector3 GetClosestAIPlaneBirthPlace(Vector3 position)
 	{
 		// With Infinity as the start, the first tile always wins the first comparison. On ties,
 		// the earlier tile is kept.
