@@ -29,7 +29,7 @@ public class AIPlaneCruise : MonoBehaviour
 	FlightModel flightModel;
 
 	//vector3/quaternion init in calc loops
-	float f;
+	float sideOffset;
 	Vector3 right;
 	Vector3 targetDir;
 	float angle;
@@ -102,23 +102,23 @@ public class AIPlaneCruise : MonoBehaviour
 
 	bool SeekingPlayerPlaneChangeState()
 	{
-		// The plane flies along -forward, so with these operands this is its left side. f > 100
+		// The plane flies along -forward, so with these operands this is its left side. sideOffset > 100
 		// means the target lies more than 100 units to that side.
 		right = Vector3.Cross(Vector3.up, flightModel.GetForwardVector());
 		//FlightModel so there is no random axis swing
 
 		targetDir = gameManager.player.playerLocator.GetPosition() - flightModel.GetPosition();
-		f = Vector3.Dot(right, targetDir);
+		sideOffset = Vector3.Dot(right, targetDir);
 
 		// The ±100 dead zone keeps the plane from flipping turns when the target is nearly dead
 		// ahead or behind.
-		if (f > minRelativePointToTurn)
+		if (sideOffset > minRelativePointToTurn)
 		{
 			currentState = state.TurningLeft;
 			return false; //soft turn for realism
 		}
 
-		if (f < (minRelativePointToTurn) * -1)
+		if (sideOffset < (minRelativePointToTurn) * -1)
 		{
 			currentState = state.TurningRight;
 			return false; //soft turn for realism

@@ -18,7 +18,7 @@ public class DirectionIndicator : MonoBehaviour
 
     Vector3 relativePosition;
     float distance;
-    float f;
+    float rangefinderScale;
     bool visible = true;
 
     void Awake()
@@ -45,10 +45,10 @@ public class DirectionIndicator : MonoBehaviour
         distance = Vector3.Distance(parentDirIndiSystem.playerLocator.GetPosition(), targetAIPlaneLocator.position);
 
         // The rangefinder grows 1 per 100 units beyond the close distance, up to the cap. With a
-        // close distance of 200 and a target 450 away, f is 2.5 before the cap.
-        f = Mathf.Clamp((distance - parentDirIndiSystem.sceneManagerGame.gameManager.playerPlane. aiPlaneCloseMaxDistance) / 100f, 0, parentDirIndiSystem.maxRangeFinderScale);
+        // close distance of 200 and a target 450 away, rangefinderScale is 2.5 before the cap.
+        rangefinderScale = Mathf.Clamp((distance - parentDirIndiSystem.sceneManagerGame.gameManager.playerPlane.aiPlaneCloseMaxDistance) / 100f, 0, parentDirIndiSystem.maxRangeFinderScale);
 
-        rangefinderRenderer.gameObject.transform.localScale = new Vector3(f, f, f);
+        rangefinderRenderer.gameObject.transform.localScale = new Vector3(rangefinderScale, rangefinderScale, rangefinderScale);
 
         // The visible checks stop Hide and Show from replaying their animations every frame. While
         // the player is dead the arrow is never reshown.

@@ -45,7 +45,7 @@ public class PlanePartBehavioralModel : MonoBehaviour
     private GameManager gameManager;
     private SoundManager soundManager;
 
-    private float f;
+    private float impactVolume;
     private Vector3 v;
     private ParticleSystem crashParticleSys;
     private Renderer crashParticleSysRenderer;
@@ -195,7 +195,7 @@ public class PlanePartBehavioralModel : MonoBehaviour
 
         // Maps impact speed onto a 0..1 volume. A speed of 98 gives 0.5, and anything at or above
         // 196 gives 1.
-        f = Mathf.Clamp01(Mathf.Clamp(lastCollisionVelocity, 0.0f, colVelClamp) / colVelClamp);
+        impactVolume = Mathf.Clamp01(Mathf.Clamp(lastCollisionVelocity, 0.0f, colVelClamp) / colVelClamp);
 
         if (lastCollidedObject.CompareTag("Ground"))
         {
@@ -205,7 +205,7 @@ public class PlanePartBehavioralModel : MonoBehaviour
                 // limit impact sounds across all its parts.
                 if (planeBehavioralModel.PartImpactSoundAttempt(lastCollidedObject))
                 {
-                    soundManager.Play(SoundManager.soundId.partImpact, f);
+                    soundManager.Play(SoundManager.soundId.partImpact, impactVolume);
                 }
             }
         }
@@ -213,14 +213,14 @@ public class PlanePartBehavioralModel : MonoBehaviour
         {
             if (planeBehavioralModel.PartImpactSoundAttempt(lastCollidedObject))
             {
-                soundManager.Play(SoundManager.soundId.partImpact, f);
+                soundManager.Play(SoundManager.soundId.partImpact, impactVolume);
             }
         }
         else if (lastCollidedObject.CompareTag("Water"))
         {
             if (planeBehavioralModel.PartImpactSoundAttempt(lastCollidedObject))
             {
-                soundManager.Play(SoundManager.soundId.partImpactWater, f);
+                soundManager.Play(SoundManager.soundId.partImpactWater, impactVolume);
             }
         }
 

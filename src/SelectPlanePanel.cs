@@ -71,7 +71,7 @@ public class SelectPlanePanel : MonoBehaviour {
     private PlaneDefinitions planeDefinitions;
     private int optionCount;
     private SelectPlanePanelOption[] option;
-    private int OnGuiCounter = 0;
+    private int onGuiCounter;
     private bool firstScrollViewTouch = true;
     private bool dragging;
     private float cellWidth;
@@ -130,15 +130,15 @@ public class SelectPlanePanel : MonoBehaviour {
     }
 
     public void OnGUI() {
-        OnGuiCounter++;
+        onGuiCounter++;
     }
 
     /// <summary>
-    /// Skips the first three OnGUI passes, presumably until layout positions settle, so the
-    /// centered cell is not picked from stale positions.
+    /// Waits until OnGUI has run four times, so layout positions settle and the centered cell is
+    /// not picked from stale positions.
     /// </summary>
     public void Update() {
-        if (OnGuiCounter <= 3) {
+        if (onGuiCounter <= 3) {
             return;
         }
 

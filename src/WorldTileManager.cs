@@ -33,7 +33,7 @@ public class WorldTileManager : MonoBehaviour
 	private float maxZ;
 	private float minX;
 	private float maxX;
-	private float f;
+	private float closestDistance;
 	private Vector3 vec;
 
 	private void Awake() 
@@ -152,13 +152,13 @@ public class WorldTileManager : MonoBehaviour
 	{
 		// With Infinity as the start, the first tile always wins the first comparison. On ties,
 		// the earlier tile is kept.
-		f = Mathf.Infinity;
+		closestDistance = Mathf.Infinity;
 
 		for (i = 0; i < tilesCount; i++)
 		{
-			if (Vector3.Distance(position, tiles[i].transform.position) < f)
+			if (Vector3.Distance(position, tiles[i].transform.position) < closestDistance)
 			{
-				f = Vector3.Distance(position, tiles[i].transform.position);
+				closestDistance = Vector3.Distance(position, tiles[i].transform.position);
 				vec = tiles[i].transform.position;
 			}
 		}
