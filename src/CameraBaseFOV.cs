@@ -29,7 +29,7 @@ public class CameraBaseFOV : MonoBehaviour {
     /// </summary>
     public float CalculateBaseFOV()
     {
-        float currentSR = Mathf.Clamp((float)cam.pixelWidth / (float)cam.pixelHeight, srMin, srMax);
+        float currentSR = Mathf.Clamp((float)cam.pixelWidth / cam.pixelHeight, srMin, srMax);
         float lerpT = Mathf.InverseLerp(srMin, srMax, currentSR);
 
         log = cam.pixelWidth + ":" + cam.pixelHeight + " = " + currentSR + " (LerpT = " + lerpT + ")";

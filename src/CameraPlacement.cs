@@ -9,7 +9,7 @@ public class CameraPlacement : MonoBehaviour
 	void Awake () 
 	{
 	    // With int arguments the upper bound is exclusive, so the result is 0 to 3.
-	    float rotationIndex = Random.Range(0, 4);
+	    int rotationIndex = Random.Range(0, 4);
 
         Vector3 vec = transform.eulerAngles;
         vec.y += rotationIndex * 90;
@@ -22,7 +22,7 @@ public class CameraPlacement : MonoBehaviour
         vec.z = z;
 
         // Uses only the absolute x and z. Example: (10, y, 20) with case 1 becomes (-20, y, 10).
-        switch ((int)rotationIndex)
+        switch (rotationIndex)
         {
             case 0:
                 vec.x = -x;

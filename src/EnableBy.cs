@@ -54,8 +54,6 @@ public class EnableBy : MonoBehaviour
 
     public bool RequestStateByProbability()
     {
-        bool b = true;
-
         if (!useProbability)
             return true;
 
@@ -67,7 +65,7 @@ public class EnableBy : MonoBehaviour
                 return true;
             else
                 return false;
-        } else if (inverted == b)
+        } else if (inverted)
         {
             // When inverted, the object is shown except one time in probability.
             if (Random.Range(0, probability) == 0)

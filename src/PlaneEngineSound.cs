@@ -117,7 +117,7 @@ public class PlaneEngineSound : MonoBehaviour
 
     public void CancelFadeOut()
     {
-        if (!(lastStartedRoutine is null))
+        if (lastStartedRoutine != null)
             StopCoroutine(lastStartedRoutine);
 
         RestoreVolume();

@@ -63,7 +63,7 @@ public class ScreenshotManager : MonoBehaviour
 
 		// Get the realtive ratio of the height versus the width
 		// and then resize the screenshot preview accordingly
-		ratio = (float)Screen.width / (float)Screen.height;
+		ratio = (float)Screen.width / Screen.height;
 		width = previewTransform.rect.size.x;
 		// Example: a 1080x1920 screen gives ratio 0.5625, so a 540 wide preview becomes 960 high.
 		height = width / ratio;

@@ -336,7 +336,7 @@ public class SelectPlanePanel : MonoBehaviour {
 
         for (i = 0; i < optionCount; ++i) {
             if (i != 0) {
-                option[i].cell = Instantiate(firstCell) as GameObject;
+                option[i].cell = Instantiate(firstCell);
                 option[i].cell.transform.SetParent(firstCell.transform.parent);
                 option[i].cell.transform.localPosition = Vector3.zero;
                 option[i].cell.transform.localRotation = Quaternion.identity;
@@ -360,7 +360,7 @@ public class SelectPlanePanel : MonoBehaviour {
 
             } while (!planeDefinitions.planes[planeDefinitionsPlaneIndex].publicInPlaneSelectPanel);
 
-            option[i].planeModel = Instantiate(planeDefinitions.planes[planeDefinitionsPlaneIndex].model) as GameObject;
+            option[i].planeModel = Instantiate(planeDefinitions.planes[planeDefinitionsPlaneIndex].model);
             // The model's asset name serves as the plane ID used for purchases and selection.
             option[i].planeId = planeDefinitions.planes[planeDefinitionsPlaneIndex].model.name;
 

@@ -68,7 +68,7 @@ public class SmokeStaticSpiral : MonoBehaviour {
         if (smokeCarrier) {
             return;
         }
-        smokeCarrier = Instantiate(smokeTrailPrefab) as GameObject;
+        smokeCarrier = Instantiate(smokeTrailPrefab);
         smokeCarrier.transform.parent = transform;
         smokeCarrier.transform.rotation = Quaternion.identity;
         smokeCarrier.transform.localPosition = Vector3.zero;
