@@ -10,7 +10,7 @@ using Kind = AIPlane.AIPlaneInstance;
 
 static class GameScene
 {
-    const float Flight = 40, TileSize = 400, Locators = 300;
+    const float Flight = 40, TileSize = 400, LocatorHeight = 300;
     const int Columns = 5, Rows = 5;
     static readonly Color32 Sky = new Color32(120, 190, 230, 255); // the first level's atmosphere
     // Tile kinds by row (south to north) and column (west to east): L land, R land with a rock, S sea,
@@ -136,7 +136,7 @@ static class GameScene
         // (high above everything else) the tiles' locators.
         player.playerLocator = Locator("Player Locator", "PlayerLocator", Flight).Add<PlayerLocator>();
         Sphere(player.playerLocator.gameObject, 1);
-        Box(Locator("Camera Locator", "CameraLocator", Locators), new Vector3(900, 20, 900), true);
+        Box(Locator("Camera Locator", "CameraLocator", LocatorHeight), new Vector3(900, 20, 900), true);
 
         GameObject rig = Go("Camera Rig", null, 0, Flight + 250, -150);
         rig.transform.rotation = Quaternion.Euler(60, 0, 0);
@@ -334,7 +334,7 @@ static class GameScene
         tile.Add<WorldTile>(w => { w.fixedRotation = kind is 'C' or 'E' or 'W'; w.specifiedRotationAngles = new float[0]; });
         Transform model = Go("Model", tile.transform).transform;
         Mesh(model.gameObject);
-        GameObject locator = Go("Locator", tile.transform, 0, Locators, 0);
+        GameObject locator = Go("Locator", tile.transform, 0, LocatorHeight, 0);
         Box(locator, new Vector3(TileSize, 20, TileSize), true);
         locator.Add<WorldTileLocator>();
         if (kind != 'S')

@@ -71,7 +71,7 @@ namespace UnityEngine
     {
         public static int width => 1920;
         public static int height => 1080;
-        public static Rect safeArea => new Rect(0, 0, 1920, 1080);
+        public static Rect safeArea => new Rect(0, 0, width, height);
     }
 
     public static class PlayerPrefs

@@ -5,7 +5,7 @@ using Xunit;
 using State = System.Collections.Generic.Dictionary<string, string>;
 using static Play;
 
-/// <summary>Jobs 11-16 and 20, played through the host from the menu's New Game. Places on the birthplace's
+/// <summary>The game scene, played through the host from the menu's New Game. Places on the birthplace's
 /// tile (it keeps its rotation): rock (150, -150), gem (-150, -150), tower (-150, 150); ground gun (500, 100), missile launcher (-500, -100).</summary>
 public class GameTests
 {

@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 using State = System.Collections.Generic.Dictionary<string, string>;
 using static Play;
 
-/// <summary>Jobs 17-19 (pause, after game over, screenshot preview), played through the host from the menu's New Game.</summary>
+/// <summary>The game's screens (pause, after game over, screenshot preview), played through the host from the menu's New Game.</summary>
 public class ScreenTests
 {
     /// <summary>Steers into the rock on the birthplace's tile (150, -150; the grid moves it by 2000) until the plane is
