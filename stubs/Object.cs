@@ -98,7 +98,6 @@ namespace UnityEngine
         public Transform transform { get; internal set; }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
